@@ -1,0 +1,14 @@
+using Base.Common;
+using Base.Singleton;
+using Sirenix.Utilities;
+using UnityEngine;
+
+namespace Gameplay
+{
+    /// <summary>
+    /// Declares no fields or methods, so attaching it adds no behaviour of its own.
+    /// </summary>
+    public class GameManager : MonoBehaviour
+    {
+    }
+}
