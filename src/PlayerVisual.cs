@@ -14,8 +14,8 @@ public class PlayerVisual : MonoBehaviour
 
     public void OnHappy()
     {
-        // Leaves the emotion alone while its underlying value is 2 to 4.
-        if ((int)currentEmotion > 1 && (int)currentEmotion < 5)
+        // Leaves the emotion alone while it is one of the happy faces, values 1 to 3.
+        if ((int)currentEmotion > 0 && (int)currentEmotion < 4)
             return;
 
         // The integer Range excludes the max, so this gives values 1 to 3.

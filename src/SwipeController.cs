@@ -13,7 +13,7 @@ public class SwipeController : MonoBehaviour
 
     void Start()
     {
-
+        targetPosition = target.position;
     }
 
     void Update()
@@ -23,12 +23,11 @@ public class SwipeController : MonoBehaviour
     }
 
     /// <summary>
-    /// targetPosition is reset to the target's current position every frame before any swipe is
-    /// added.
+    /// targetPosition is taken once in Start; each swipe adds to it, and MoveObject eases the
+    /// target toward it.
     /// </summary>
     void HandleSwipeInput()
     {
-        targetPosition = target.position;
         if (Input.touchCount > 0)
         {
             Touch touch = Input.GetTouch(0);

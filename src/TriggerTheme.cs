@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Base.Extensions;
 using Gameplay;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,6 +1,4 @@
-using Base.Common;
 using Base.Singleton;
-using Sirenix.Utilities;
 using UnityEngine;
 
 namespace Gameplay

@@ -40,6 +40,7 @@ namespace Gameplay
 
         private void Update()
         {
+            DrawLine();
             var direction = m_targetLight.position - transform.position;
 
             // Ray length is the target's localPosition, its offset in this object's space.
