@@ -321,7 +321,8 @@ public class LevelTests
         Level.Load();
         Play.For(0.1f);
         var visual = Human.Instance.visualCtr;
-        visual.OnHappy();
+        Human.Instance.AddBubble(1);
+        Play.For(0.3f);
         var happy = Mouth;
         Assert.StartsWith("mouth_happy", happy);
         for (var i = 0; i < 10; i++)
