@@ -28,15 +28,19 @@ public static class Level
     /// <summary>Sets serialized fields, private ones too, as the scene's data does.</summary>
     public static T Set<T>(T target, params (string name, object value)[] fields)
     {
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         foreach (var (name, value) in fields)
-        {
-            var type = target.GetType();
-            while (type.GetField(name, flags) == null)
-                type = type.BaseType;
-            type.GetField(name, flags).SetValue(target, value);
-        }
+            Field(target, name).SetValue(target, value);
         return target;
+    }
+
+    /// <summary>The field of that name, of any visibility, in the target's class or a base class.</summary>
+    public static FieldInfo Field(object target, string name)
+    {
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        var type = target.GetType();
+        while (type.GetField(name, flags) == null)
+            type = type.BaseType;
+        return type.GetField(name, flags);
     }
 
     static void Build()

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -42,13 +41,7 @@ static class Play
 
     public static void Click(string name) => GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
 
-    public static T Get<T>(object target, string field)
-    {
-        var type = target.GetType();
-        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
-            type = type.BaseType;
-        return (T)type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-    }
+    public static T Get<T>(object target, string field) => (T)Level.Field(target, field).GetValue(target);
 
     /// <summary>What the action writes to the console: logs and the sounds that play.</summary>
     public static string Output(Action action)
