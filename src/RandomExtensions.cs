@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class RandomExtensions
@@ -18,8 +19,8 @@ public static class RandomExtensions
     }
 
     /// <summary>
-    /// Draws again until the result differs from currentValue. With the default argument, entries
-    /// equal to default(T) are never returned.
+    /// Draws again until the result differs from currentValue, where the list holds such an entry.
+    /// With the default argument, entries equal to default(T) are then never returned.
     /// </summary>
     public static T Rand<T>(this IList<T> list, T currentValue = default)
     {
@@ -30,7 +31,7 @@ public static class RandomExtensions
         do
         {
             value = list[Random.Range(0, list.Count)];
-        } while (value.Equals(currentValue));
+        } while (value.Equals(currentValue) && list.Any(item => !Equals(item, currentValue)));
 
         return value;
     }

@@ -291,7 +291,12 @@ public class LevelTests
         Level.Load();
         Play.For(0.1f);
         var ui = UIManager.Instance;
-        bool[] Open() => Level.Popups.Select(p => p.activeSelf).ToArray();
+        // A hidden popup goes inactive once its half-second shrink is over.
+        bool[] Open()
+        {
+            Play.For(0.6f);
+            return Level.Popups.Select(p => p.activeSelf).ToArray();
+        }
         ui.OnWin();
         ui.OnLose();
         ui.OnRevive();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using TMPro;
 using ToolBox.Pools;
 using UnityEngine;
@@ -113,6 +114,8 @@ public class PartTests
             Assert.NotEqual(2, choices.Rand(2));
         }
         Assert.Equal(new[] { 1, 2, 3 }, draws.OrderBy(v => v));
+        var only = new List<int> { 2 };
+        Assert.True(Task.Run(() => only.Rand(2)).Wait(1000));
 
         Assert.Equal("<color=red>x</color>", "x".Color("red"));
         Assert.Equal("<size=12>x</size>", "x".Size(12));
