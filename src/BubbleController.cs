@@ -121,7 +121,7 @@ public class BubbleController : AbstractBubble
 
         // speed / |speed| gives only the sign, ±1. The magnitude is passed separately as the
         // speed.
-        m_moveableObject.SetUp(new Vector2((float)speed / Mathf.Abs(speed), 0), Mathf.Abs(speed), true, true);
+        m_moveableObject.SetUp(new Vector2(speed / Mathf.Abs(speed), 0), Mathf.Abs(speed), true, true);
     }
 
     public void ExplodeRandom()

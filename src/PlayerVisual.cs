@@ -14,8 +14,8 @@ public class PlayerVisual : MonoBehaviour
 
     public void OnHappy()
     {
-        // Leaves the emotion alone while it is one of the happy faces, values 1 to 3.
-        if ((int)currentEmotion > 0 && (int)currentEmotion < 4)
+        // Leaves the emotion alone while it is one of the happy faces.
+        if (currentEmotion >= eEmotion.happy1 && currentEmotion <= eEmotion.happy3)
             return;
 
         // The integer Range excludes the max, so this gives values 1 to 3.

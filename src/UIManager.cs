@@ -11,17 +11,17 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void OnWin()
     {
-        Singleton<PopupManager>.Instance.ShowPopup(winPopup);
+        PopupManager.Instance.ShowPopup(winPopup);
     }
 
     public void OnLose()
     {
-        Singleton<PopupManager>.Instance.ShowPopup(losePopup);
+        PopupManager.Instance.ShowPopup(losePopup);
     }
 
     public void OnRevive()
     {
-        Singleton<PopupManager>.Instance.ShowPopup(revivePopup);
+        PopupManager.Instance.ShowPopup(revivePopup);
     }
 
     /// <summary>
@@ -29,7 +29,7 @@ public class UIManager : Singleton<UIManager>
     /// </summary>
     public void ClosePopup()
     {
-        Singleton<PopupManager>.Instance.CloseCurrentPopup();
+        PopupManager.Instance.CloseCurrentPopup();
     }
 
     protected override void OnAwake()
