@@ -6,7 +6,7 @@ using Gameplay.DataGame;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 19 and 22, played through the level that example/Level.cs builds.</summary>
+/// <summary>The game played through the level that example/Level.cs builds.</summary>
 public class LevelTests
 {
     static Transform Cluster => Human.Instance.bubbleController.transform;

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 20, 21 and 23: parts that the level does not hold, on objects of their own.</summary>
+/// <summary>Parts that the level does not hold, on objects of their own.</summary>
 public class PartTests
 {
     static void Empty()
